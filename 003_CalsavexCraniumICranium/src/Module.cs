@@ -18,6 +18,7 @@ namespace Calsavex.Cranium.ICranium
     {
         public Module()
         {
+            InitializeComponent();
         }
 
         /// <summary>

@@ -21,6 +21,7 @@ namespace Calsavex.Cranium.ICranium
     {
         public ModuleAbstract()
         {
+            InitializeComponent();
         }
 
         public abstract event APIUrlLoadedEventHandler APIUrlLoaded;

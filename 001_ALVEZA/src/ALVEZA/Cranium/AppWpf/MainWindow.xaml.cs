@@ -36,7 +36,7 @@ namespace ALVEZA.Cranium.AppWpf
     {
         private List<Assembly> m_Dependencies;
         private static DataCasterConfig DataCasterConfig { get; set; } = new DataCasterConfig();
-        private static string CraniumAPIUrl { get; set; } = "https://app.service.example/api/";
+        private static string CraniumAPIUrl { get; set; } = Environment.GetEnvironmentVariable("CRANIUM_API_URL") ?? "https://app.service.example/api/";
         public MainWindow()
         {
             App.SplashScreen.SetMainWindow(this);
@@ -445,7 +445,7 @@ namespace ALVEZA.Cranium.AppWpf
                 {
                     throw new Exception("Could not get loader CRA.");
                 }
-                var valid = VerifySignature(presentationLoader, Global.Instance.PublicCertificate);
+                var valid = Global.Instance.VerifySignature(presentationLoader, Global.Instance.PublicCertificate);
                 if (valid == false)
                 {
                     throw new Exception("Invalid signature");
@@ -563,7 +563,7 @@ namespace ALVEZA.Cranium.AppWpf
                         var rawPayload = System.IO.File.ReadAllLines(file).ToList();
                         if (rawPayload != null && rawPayload.Count > 1)
                         {
-                            if (VerifySignature(rawPayload, Global.Instance.PublicCertificate))
+                            if (Global.Instance.VerifySignature(rawPayload, Global.Instance.PublicCertificate))
                             {
                                 JwtSecurityToken token = new JwtSecurityToken(rawPayload[0]);
                                 if (token != null && token.Payload != null && token.Payload.ContainsKey("versionid"))
@@ -596,46 +596,6 @@ namespace ALVEZA.Cranium.AppWpf
             }
             return result;
         }
-        private bool VerifySignature(List<string> cra, byte[] certFile)
-        {
-            bool isValid = false;
-            var certificate = new X509Certificate2(certFile, string.Empty,
-                        X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
-            var key = new X509SecurityKey(certificate);
-            var tokenHandler = new JwtSecurityTokenHandler();
-            tokenHandler.MaximumTokenSizeInBytes = 10000000;
-
-
-
-            TokenValidationParameters validationParameters = new TokenValidationParameters()
-            {
-                IssuerSigningKey = key,
-                ValidateLifetime = false,
-                ValidateActor = false,
-                ValidateAudience = false,
-                ValidateIssuer = false,
-            };
-            try
-            {
-                SecurityToken validatedToken = null;
- 
-                foreach(var entry in cra)
-                    tokenHandler.ValidateToken(entry, validationParameters, out validatedToken);
-                isValid = true;
-
-            }
-            catch (Exception)
-            {
-                isValid = false;
-            }
-       
-            
-           
-            return isValid;
-
-        }
-
-
         private void LoadDependencies(List<string> cra)
         {
             foreach (string dependency in cra.Skip(2).ToList())
@@ -686,7 +646,7 @@ namespace ALVEZA.Cranium.AppWpf
                                      select x;
                 foreach (var type in typeCollection)
                 {
-                    ILoader loader = (ILoader)Activator.CreateInstance(type);
+                    var loader = (ILoader.ILoader)Activator.CreateInstance(type);
                     App.SplashScreen.LoadComplete();
                     loader.Load(Global.Instance.PublicCertificate, this);
                     break;

@@ -1,0 +1,7 @@
+namespace ALVEZA.Cranium.Library.DataCaster
+{
+    public class CheckPlatformVersionResponse
+    {
+        public bool RequiresUpgrade { get; set; }
+    }
+}

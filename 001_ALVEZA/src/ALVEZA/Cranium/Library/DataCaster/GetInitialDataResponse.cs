@@ -1,0 +1,8 @@
+namespace ALVEZA.Cranium.Library.DataCaster
+{
+    public class GetInitialDataResponse
+    {
+        public string PubCertCFG { get; set; }
+        public string StartupCFG { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace ALVEZA.Cranium.Library.DataCaster
+{
+    public class GetPublicCertRequest
+    {
+    }
+}

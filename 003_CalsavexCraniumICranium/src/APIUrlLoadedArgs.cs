@@ -1,0 +1,9 @@
+namespace Calsavex.Cranium.ICranium
+{
+    using System;
+
+    public class APIUrlLoadedArgs : EventArgs
+    {
+        public string APIUrl { get; set; }
+    }
+}

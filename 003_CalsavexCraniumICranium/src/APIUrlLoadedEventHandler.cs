@@ -1,0 +1,4 @@
+namespace Calsavex.Cranium.ICranium
+{
+    public delegate void APIUrlLoadedEventHandler(object sender, APIUrlLoadedArgs e);
+}

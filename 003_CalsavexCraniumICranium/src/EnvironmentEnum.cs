@@ -1,0 +1,6 @@
+namespace Calsavex.Cranium.ICranium
+{
+    public enum EnvironmentEnum
+    {
+    }
+}

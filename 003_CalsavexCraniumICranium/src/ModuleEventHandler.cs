@@ -1,0 +1,4 @@
+namespace Calsavex.Cranium.ICranium
+{
+    public delegate void ModuleEventHandler(object sender, ModuleEventArgs e);
+}

@@ -1,0 +1,8 @@
+namespace Calsavex.Cranium.ICranium
+{
+    using System;
+
+    public class ModuleRequestArgs : EventArgs
+    {
+    }
+}

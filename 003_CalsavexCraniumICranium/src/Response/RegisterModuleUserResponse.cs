@@ -1,0 +1,6 @@
+namespace Calsavex.Cranium.ICranium.Response
+{
+    public class RegisterModuleUserResponse
+    {
+    }
+}
