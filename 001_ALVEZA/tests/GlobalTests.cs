@@ -23,11 +23,12 @@ namespace ALVEZA.Cranium.AppWpf.Tests
         }
 
         [Fact]
-        public void VerifySignatureAcceptsOnlyTokensSignedWithTheCertificatesKey()
+        public void VerifySignatureAcceptsOnlyTokensSignedWithThePinnedCertificatesKey()
         {
             var certificate = NewCertificate();
             byte[] publicCertificate = certificate.Export(X509ContentType.Cert);
             var tokens = new List<string>() { Sign(certificate, "PresentationLoader"), Sign(certificate, "mod") };
+            Global.Instance.PinnedCertificateHash = certificate.GetCertHashString(HashAlgorithmName.SHA256);
 
             Assert.True(Global.Instance.VerifySignature(tokens, publicCertificate));
 
@@ -36,6 +37,9 @@ namespace ALVEZA.Cranium.AppWpf.Tests
             Assert.False(Global.Instance.VerifySignature(new List<string>() { tokens[0], string.Join(".", parts) }, publicCertificate));
 
             Assert.False(Global.Instance.VerifySignature(new List<string>() { tokens[0], Sign(NewCertificate(), "mod") }, publicCertificate));
+
+            var served = NewCertificate();
+            Assert.False(Global.Instance.VerifySignature(new List<string>() { Sign(served, "PresentationLoader"), Sign(served, "mod") }, served.Export(X509ContentType.Cert)));
         }
     }
 }

@@ -1,7 +1,8 @@
 /*
  * Stand-in for the client's service, on 127.0.0.1: answers the four calls that MainWindow makes
  * under /api/system/, with what it reads. At start it makes an RSA key and a self-signed
- * certificate, serves the certificate's public part and signs every token with that key. Settings:
+ * certificate, logs its SHA-256 hash (the client's CRANIUM_CERT_SHA256), serves the certificate's
+ * public part and signs every token with that key. Settings:
  * MinimumVersion and LoaderVersionId (appsettings.json); the startup configuration's claims come
  * from startupcfg.json; the loader module is the built stubs/PresentationLoader assembly.
  */
@@ -20,6 +21,7 @@ var certificate = new CertificateRequest("CN=CraniumApi stand-in", RSA.Create(20
     .CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddYears(1));
 var publicCertificate = Convert.ToBase64String(certificate.Export(X509ContentType.Cert));
 var signingCredentials = new X509SigningCredentials(certificate);
+app.Logger.LogInformation("Certificate SHA-256: {Hash}", certificate.GetCertHashString(HashAlgorithmName.SHA256));
 
 string Sign(IEnumerable<KeyValuePair<string, object>> claims)
 {
