@@ -24,7 +24,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media.Imaging;
-using PresentationFramework = System.Windows.Application;
+using WpfApp = System.Windows.Application;
 using WinformsApp = System.Windows.Forms.Application;
 
 namespace ALVEZA.Cranium.AppWpf
@@ -54,7 +54,7 @@ namespace ALVEZA.Cranium.AppWpf
                 upgr.WindowStartupLocation = WindowStartupLocation.CenterScreen;
                 upgr.ShowDialog();
                 this.Close();
-                PresentationFramework.Current.Shutdown();
+                WpfApp.Current.Shutdown();
                 return;
             }
 
@@ -200,7 +200,7 @@ namespace ALVEZA.Cranium.AppWpf
 
 
             CookieContainer cookieContaier = new CookieContainer();
-            cookieContaier.Add(new Uri($"{CraniumAPIUrl}"), new Cookie("ALVEZAApplicationKey", oAppKey.ToString()));
+            cookieContaier.Add(new Uri(CraniumAPIUrl), new Cookie("ALVEZAApplicationKey", oAppKey.ToString()));
 
 
             App.SplashScreen.AddMessage("Proxy Verification...");
@@ -250,8 +250,8 @@ namespace ALVEZA.Cranium.AppWpf
             string StartupCFG = string.Empty;
             bool bIsStartCFGValid = false;
             JwtSecurityToken token = null;
-            bool shouldFetchStartupCFG = System.IO.File.Exists(DataCasterConfig.StartupFile.FullName);
-            if (shouldFetchStartupCFG)
+            bool startupCFGExists = System.IO.File.Exists(DataCasterConfig.StartupFile.FullName);
+            if (startupCFGExists)
             {
                 StartupCFG = System.IO.File.ReadAllText(DataCasterConfig.StartupFile.FullName);
                 if (!String.IsNullOrEmpty(StartupCFG) && TryParse(StartupCFG, out token))
@@ -265,7 +265,7 @@ namespace ALVEZA.Cranium.AppWpf
 
 
             if (System.IO.File.Exists(DataCasterConfig.PubCertFile.FullName) == false
-                || shouldFetchStartupCFG == false
+                || startupCFGExists == false
                 || bIsStartCFGValid == false
                 )
             {
@@ -298,7 +298,7 @@ namespace ALVEZA.Cranium.AppWpf
 
 
                     StartupCFG = System.IO.File.ReadAllText(DataCasterConfig.StartupFile.FullName);
-                    shouldFetchStartupCFG = true;
+                    startupCFGExists = true;
                     if (!String.IsNullOrEmpty(StartupCFG) && TryParse(StartupCFG, out token))
                     {
                         bIsStartCFGValid = Global.Instance.VerifySignature(
@@ -309,7 +309,7 @@ namespace ALVEZA.Cranium.AppWpf
                 }
             }
 
-            if (shouldFetchStartupCFG == true && bIsStartCFGValid == true)
+            if (startupCFGExists == true && bIsStartCFGValid == true)
             {
                 if (token != null && token.Payload != null && token.Payload.ContainsKey("labelproperties"))
                 {
@@ -397,13 +397,13 @@ namespace ALVEZA.Cranium.AppWpf
                 throw new Exception("Unkown Error during LoadPublicCertificate");
             }
 
-            string StartupCFG = null;
+            string PubCertCFG = null;
             if (System.IO.File.Exists(DataCasterConfig.PubCertFile.FullName) == true)
             {
-                StartupCFG = System.IO.File.ReadAllText(DataCasterConfig.PubCertFile.FullName);
+                PubCertCFG = System.IO.File.ReadAllText(DataCasterConfig.PubCertFile.FullName);
 
                 var isValid = Global.Instance.VerifySignature(
-                    new List<string>() { StartupCFG },
+                    new List<string>() { PubCertCFG },
                          Global.Instance.PublicCertificate);
                 if (isValid == false)
                 {
